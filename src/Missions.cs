@@ -129,7 +129,7 @@ public class Missions : MonoBehaviour {
 		// it below zero clears timerTask, which is the middle star passed to SetStars.
 		if ( taskTime != -1 && taskTime > 0 ) 
 			taskTime -= Time.deltaTime;
-		if ( taskTime < 0 ) 
+		if ( taskTime != -1 && taskTime < 0 ) 
 			timerTask = false;
 		// The mission fails on zero health, an inactive rotor or being under water. An empty tank
 		// counts only if the mission is not finishing. The mission lookup runs only when fuel is
