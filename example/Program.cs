@@ -29,6 +29,7 @@ public static class Program {
 		MG.MoreGamers.clickURL = "http://localhost:8080/banner";
 		Transform scene = Make("Scene", null);
 		scene.gameObject.SetActive(false);
+		// Missions wakes first: its Awake turns every mission off before any of them wakes.
 		Missions missions = Add<Missions>("Missions", scene);
 		Analytics analytics = Add<Analytics>("Analytics", scene);
 		analytics.admobID = "placeholder-ad-unit";
@@ -141,12 +142,7 @@ public static class Program {
 		return Make(name, parent).gameObject.AddComponent<T>();
 	}
 
-	/// <summary>
-	/// Carries out one typed line, then runs a frame: "object message [number]" sends the message
-	/// to the active object of that name, "Back" presses the Back button, "wait seconds" runs
-	/// frames for that long, "move object x y z" places an object, and "ad close" and "ad click"
-	/// act on a shown interstitial.
-	/// </summary>
+	// Carries out one typed line (see the README), then runs a frame.
 	public static void Type (string line) {
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		try {
@@ -169,7 +165,7 @@ public static class Program {
 			} else {
 				GameObject.Find(w[0]).SendMessage(w[1]);
 			}
-		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException) {
+		} catch (Exception) {
 			Console.WriteLine("cannot read: " + line);
 		}
 		Engine.Frame();

@@ -188,7 +188,6 @@ namespace UnityEngine {
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public bool active {
-			get { return go.activeSelf; }
 			set { go.SetActive(value); }
 		}
 
