@@ -191,7 +191,11 @@ public static class Program {
 		Console.WriteLine("screens: " + string.Join(", ", screens));
 		foreach (UILabel label in uiRoot.gameObject.GetComponentsInChildren<UILabel>())
 			Console.WriteLine("  " + label.name + ": " + label.text + (label.GetComponent<TargetLock>() ? " at " + label.transform.localPosition : ""));
-		if (Missions.main.hudUI.gameObject.activeSelf)
-			Console.WriteLine("  timer " + Missions.main.GetTimer() + ", fuel " + Helicopter.main.GetFuel().ToString("0.0", CultureInfo.InvariantCulture) + ", time scale " + Time.timeScale);
+		if (!Missions.main.hudUI.gameObject.activeSelf)
+			return;
+		Renderer fast = Helicopter.main.rotor.fastRen;
+		Renderer shadow = Helicopter.main.transform.GetChild(1).GetComponent<Renderer>();
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  timer {0}, fuel {1:0.0}, time scale {2}, rotor {3} offset {4}, shadow alpha {5:0.##}",
+			Missions.main.GetTimer(), Helicopter.main.GetFuel(), Time.timeScale, fast.enabled ? "fast" : "plain", fast.sharedMaterial.GetTextureOffset("_MainTex").x, shadow.material.GetColor("_Color").a));
 	}
 }

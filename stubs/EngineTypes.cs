@@ -233,9 +233,9 @@ namespace UnityEngine {
 		}
 
 		public void SetTextureOffset (string name, Vector2 offset) { offsets[name] = offset; }
-		public Vector2 GetTextureOffset (string name) { return offsets[name]; }
+		public Vector2 GetTextureOffset (string name) { return offsets.GetValueOrDefault(name); }
 		public void SetColor (string name, Color color) { colors[name] = color; }
-		public Color GetColor (string name) { return colors[name]; }
+		public Color GetColor (string name) { return colors.GetValueOrDefault(name); }
 	}
 
 	public class Renderer : Component {
