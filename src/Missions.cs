@@ -440,7 +440,7 @@ public class Missions : MonoBehaviour {
 
 	//Help functions
 	public bool IsCriticalTime () {
-		return taskTime < 10;	
+		return taskTime != -1 && taskTime < 10;	
 	}
 	
 	//explicitly sets timer

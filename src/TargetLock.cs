@@ -109,6 +109,7 @@ public class TargetLock : MonoBehaviour {
         TargetLock tl = ((GameObject)Instantiate(this.gameObject, transform.position, transform.rotation)).GetComponent<TargetLock>();
         tl.transform.parent = this.transform.parent;
         tl.target = t;
+        tl.label.gameObject.SetActive(true);
         tl.gameObject.SetActive(true);
 
         return tl;
