@@ -8,20 +8,19 @@ public class Tutorial : MonoBehaviour {
 	public Transform MobileTutorial;
 
 	void Awake () {
-		Transform retorno = MobileTutorial;
-        this.MetroTutorial.active = false;
-        retorno.active = true;
+		MetroTutorial.active = false;
+		MobileTutorial.active = true;
 		if (stages != null)
 			return;
-		stages = new Transform[retorno.childCount];
+		stages = new Transform[MobileTutorial.childCount];
 		for (int i = 0; i<stages.Length; i++) {
-			stages[i] = retorno.GetChild(i);
+			stages[i] = MobileTutorial.GetChild(i);
 			stages[i].gameObject.SetActive(false);
 		}
 	}
 	
 	void Update () {
-		this.timer += Time.deltaTime;
+		timer += Time.deltaTime;
 		// Stage visibility is refreshed at most every half second.
 		if (updateTimer + 0.5f > Time.time) return;
 		updateTimer = Time.time;
