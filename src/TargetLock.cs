@@ -15,7 +15,7 @@ public class TargetLock : MonoBehaviour {
 
 	void OnEnable() {
         if (!main) main = this;
-		positionInfo = new Vector3 (0,this.infoPosition,0);
+		positionInfo = new Vector3 (0,infoPosition,0);
         label.text = message;
 		if(!target) label.gameObject.SetActive(false);
         offTime = 0;
@@ -25,7 +25,7 @@ public class TargetLock : MonoBehaviour {
     {
         // Clones destroy themselves when disabled; only the main template survives.
         if (main == this) return;
-        UnityEngine.Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
     public void SetColor(Color color)
     {
@@ -86,8 +86,8 @@ public class TargetLock : MonoBehaviour {
 		infoStateTarget = 0;
 	}
 	public void SetInfoPosition(float p) {
-		this.infoPosition = p;
-		positionInfo = new Vector3 (0,this.infoPosition,0);
+		infoPosition = p;
+		positionInfo = new Vector3 (0,infoPosition,0);
 	}
     /// <summary>
     /// Repeated calls are ignored while shrinking. Force leaves a tiny time, so it hides on the
@@ -106,8 +106,8 @@ public class TargetLock : MonoBehaviour {
     }
     public TargetLock GetNewTargetLock(Transform t)
     {
-        TargetLock tl = ((GameObject)Instantiate(this.gameObject, transform.position, transform.rotation)).GetComponent<TargetLock>();
-        tl.transform.parent = this.transform.parent;
+        TargetLock tl = ((GameObject)Instantiate(gameObject, transform.position, transform.rotation)).GetComponent<TargetLock>();
+        tl.transform.parent = transform.parent;
         tl.target = t;
         tl.label.gameObject.SetActive(true);
         tl.gameObject.SetActive(true);
