@@ -273,12 +273,12 @@ public class Missions : MonoBehaviour {
 	/// 0. Keys look like "Mission 3 2" for mission 3, star 2.
 	/// </summary>
 	public void SetStars( bool s1, bool s2, bool s3 ) {
-		bool[] el = new bool[]{false,false,false};
+		bool[] saved = new bool[]{false,false,false};
 		for( int i = 1; i <= 3; i++ )
-			el[i-1] = PlayerPrefs.GetInt("Mission "+currentMission+" "+i)==1;
-		PlayerPrefs.SetInt("Mission "+currentMission+" 1", el[0] || s1 ? 1 : 0 );
-		PlayerPrefs.SetInt("Mission "+currentMission+" 2", el[1] || s2 ? 1 : 0 );
-		PlayerPrefs.SetInt("Mission "+currentMission+" 3", el[2] || s3 ? 1 : 0 );
+			saved[i-1] = PlayerPrefs.GetInt("Mission "+currentMission+" "+i)==1;
+		PlayerPrefs.SetInt("Mission "+currentMission+" 1", saved[0] || s1 ? 1 : 0 );
+		PlayerPrefs.SetInt("Mission "+currentMission+" 2", saved[1] || s2 ? 1 : 0 );
+		PlayerPrefs.SetInt("Mission "+currentMission+" 3", saved[2] || s3 ? 1 : 0 );
 		PlayerPrefs.Save();
 	}
 
@@ -328,7 +328,7 @@ public class Missions : MonoBehaviour {
 		// The first launch goes straight to the mission 1 briefing, and later launches go to the
 		// menu.
 		if (!PlayerPrefs.HasKey("FirstPlay")) {
-			PlayerPrefs.SetInt("FirstPlay",(int)1);
+			PlayerPrefs.SetInt("FirstPlay",1);
 			titleScreenUI.gameObject.SetActive(false);
 			SetLevel(1);
 		} else {
